@@ -1,0 +1,5 @@
+public interface IBattlerAi
+{
+    void WakeUp();
+    void Sleep();
+}

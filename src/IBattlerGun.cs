@@ -1,0 +1,4 @@
+public interface IBattlerGun
+{
+    void Fire();
+}

@@ -1,0 +1,4 @@
+public interface IBattlerPopupText
+{
+    void CreateOneShotPopup(string text);
+}

@@ -1,0 +1,7 @@
+public interface ILevelService
+{
+    void LoadLevel(LevelName level);
+    void InitializePreloadedData();
+    void RestartLevel();
+    PlayerController GetPlayerController();
+}
