@@ -49,4 +49,6 @@ public enum LevelName
 	Cave3,
 
 	Victory = 100,
+	// Not a level: the scene to load is named by hand, as BattlerDeathEnemyLoadLevel's manualSceneName.
+	Manual = 101,
 }
