@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class BootTests
+{
+    [Fact]
+    public void PreloaderBringsUpTheServicesAndThePlayerThenTheTitle()
+    {
+        Play.Start("Preloader");
+        Play.Wait(1.6f);
+
+        Assert.Equal("Title", Play.Scene);
+        Assert.NotNull(ServiceLocator.Scene);
+        Assert.NotNull(ServiceLocator.Coordinate);
+        Assert.NotNull(GameObject.FindGameObjectWithTag("Services"));
+        Assert.Same(ServiceLocator.Level.GetPlayerController().gameObject, GameObject.FindGameObjectWithTag("Player"));
+        Assert.Equal("TitleTheme", ServiceLocator.Music.GetCurrentTrack());
+    }
+
+    [Fact]
+    public void LevelStartedDirectlyGoesBackToThePreloader()
+    {
+        Play.Start("Forest1");
+        Play.Wait(0.1f);
+
+        Assert.Equal("Preloader", Play.Scene);
+    }
+
+    [Fact]
+    public void TestPreloaderStartsForest1WithItsPresetParty()
+    {
+        Play.Start("TestPreloader");
+        Play.Wait(2f);
+
+        Assert.Equal("Forest1", Play.Scene);
+        var heroes = Play.Heroes();
+        Assert.Equal(new[] { HeroClass.Barbarian, HeroClass.Wizard, HeroClass.Rogue }, heroes.ConvertAll(h => h.heroClass));
+        Assert.Equal(new[] { 9, 6, 5 }, heroes.ConvertAll(h => h.hp.GetCurrentHp()));
+        // Rank two stands two above the leader, rank three two below.
+        Assert.Equal(heroes[0].transform.position + Vector3.up * 2, heroes[1].transform.position);
+        Assert.Equal(heroes[0].transform.position + Vector3.down * 2, heroes[2].transform.position);
+    }
+
+    [Fact]
+    public void SceneChangeFadesOutLoadsPausesAndFadesIn()
+    {
+        Play.Start("Preloader");
+        Play.Wait(2.2f);
+        SpriteRenderer fade = Play.Find<SpriteRenderer>("Fade");
+
+        Play.Press(KeyCode.Return);
+        Play.Wait(0.3f);
+        Assert.True(ServiceLocator.Scene.IsSceneLoading());
+        Assert.Equal("Title", Play.Scene);
+        Play.Press(KeyCode.Return);
+        ServiceLocator.Scene.LoadScene("Victory");
+
+        Play.Wait(0.4f);
+        Assert.Equal("ClassSelect", Play.Scene);
+        Assert.Equal(Color.black, fade.color);
+        Assert.True(ServiceLocator.Scene.IsSceneLoading());
+
+        Play.Wait(0.9f);
+        Assert.False(ServiceLocator.Scene.IsSceneLoading());
+        Assert.Equal("ClassSelect", Play.Scene);
+        Assert.Equal(Color.clear, fade.color);
+    }
+
+    [Fact]
+    public void ClassSelectPicksThreeCancelsAndStartsTheLevelWithTheParty()
+    {
+        Play.ToClassSelect();
+        Play.Press(KeyCode.Return);
+        Play.Press(KeyCode.RightArrow);
+        Play.Press(KeyCode.Return);
+        Play.Press(KeyCode.RightArrow);
+        Play.Press(KeyCode.Return);
+        Play.Press(KeyCode.UpArrow);
+        Play.Press(KeyCode.Return);
+        Assert.Equal("Empty", Play.Find<SpriteRenderer>("Chosen1").sprite.name);
+
+        Play.Press(KeyCode.Return);
+        Play.Press(KeyCode.LeftArrow);
+        Play.Press(KeyCode.Return);
+        Play.Press(KeyCode.LeftArrow);
+        Play.Press(KeyCode.Return);
+        Assert.Equal("Wizard", Play.Find<SpriteRenderer>("Chosen2").sprite.name);
+        Play.Press(KeyCode.Return);
+        Play.Wait(2f);
+
+        Assert.Equal("Forest1", Play.Scene);
+        var status = ServiceLocator.Status.GetPlayerStatus();
+        Assert.Equal(new[] { HeroClass.Fighter, HeroClass.Wizard, HeroClass.Rogue }, new[] { status.hero1.heroClass, status.hero2.heroClass, status.hero3.heroClass });
+        Assert.Equal(new[] { 12, 6, 8 }, Play.Heroes().ConvertAll(h => h.hp.GetCurrentHp()));
+    }
+
+    [Fact]
+    public void ReadmeExamplePlaysFromTheTitleIntoForest1()
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Play.Start("Preloader");
+        Host.Reset();
+        try
+        {
+            Console.SetIn(new StreamReader("../../../../example/intro.txt"));
+            Console.SetOut(output);
+            Program.Main(new string[0]);
+        }
+        finally
+        {
+            Console.SetOut(console);
+            Console.SetIn(new StreamReader(Stream.Null));
+        }
+
+        string last = output.ToString().Trim().Split('\n')[^1];
+        Assert.Contains("scene=Forest1", last);
+        Assert.Contains("heroes=[Fighter:12@", last);
+    }
+}

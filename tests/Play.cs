@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the example's game afresh and plays it as its host does.</summary>
+public static class Play
+{
+    public static void Start(string scene)
+    {
+        Host.Reset();
+        foreach (var service in typeof(ServiceLocator).GetProperties())
+        {
+            service.SetValue(null, null);
+        }
+        Screen.width = 1920;
+        Screen.height = 1080;
+        UnityEngine.Random.InitState(1);
+        Scenes.Register();
+        SceneManager.LoadScene(scene);
+    }
+
+    public static string Scene => SceneManager.GetActiveScene().name;
+
+    public static void Wait(float seconds) => Host.Step((int)(seconds * 60f) + 1);
+
+    public static void Press(params KeyCode[] keys) => Hold(1, keys);
+
+    public static void Hold(int frames, params KeyCode[] keys)
+    {
+        Host.SetKeys(keys);
+        Host.Step(frames);
+        Host.SetKeys();
+    }
+
+    public static T Find<T>(string name = null) => All<T>(name).FirstOrDefault();
+
+    public static List<T> All<T>(string name = null)
+    {
+        return Host.Objects.Where(o => name == null || o.name == name).Select(o => o.GetComponent<T>()).Where(c => c != null).ToList();
+    }
+
+    public static List<Battler> Heroes() => All<Battler>().Where(b => b.battlerType == BattlerType.Hero && b.death.IsAlive()).ToList();
+
+    public static Battler Enemy(string name) => Find<Battler>(name);
+
+    /// <summary>Forest1 with the test preloader's party (Barbarian 9, Wizard 6, Rogue 5), its enemies gone.</summary>
+    public static void EmptyForest()
+    {
+        Start("TestPreloader");
+        Wait(2f);
+        foreach (Battler enemy in All<Battler>().Where(b => b.battlerType == BattlerType.Enemy))
+        {
+            Object.Destroy(enemy.gameObject);
+        }
+        Host.Step();
+    }
+
+    /// <summary>From the preloader through the title, once its fade-in is over, to a class select that takes input.</summary>
+    public static void ToClassSelect()
+    {
+        Start("Preloader");
+        Wait(2.2f);
+        Press(KeyCode.Return);
+        Wait(1.6f);
+    }
+}
