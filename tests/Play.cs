@@ -58,6 +58,16 @@ public static class Play
         Host.Step();
     }
 
+    /// <summary>Waits for the scroll to end, then runs right until the win zone starts the change to Forest2.</summary>
+    public static void RunToWinZone()
+    {
+        Wait(20f);
+        for (int i = 0; i < 600 && !ServiceLocator.Scene.IsSceneLoading(); i++)
+        {
+            Hold(1, KeyCode.RightArrow);
+        }
+    }
+
     /// <summary>From the preloader through the title, once its fade-in is over, to a class select that takes input.</summary>
     public static void ToClassSelect()
     {
