@@ -370,8 +370,8 @@ public static class Scenes
 
         GameObject logo = Make("Logo", new Vector3(0, 2));
         Picture(logo, "Logo");
-        Add<ObjectBounce>(logo, b => { b.speed = 0.5f; b.distance = new Vector3(0, 0.3f); });
         Add<MoveBasedOnResolution>(logo, m => { m.sixteenNinePosition = new Vector3(0, 2); m.sixteenTenPosition = new Vector3(0, 2.5f); });
+        Add<ObjectBounce>(logo, b => { b.speed = 0.5f; b.distance = new Vector3(0, 0.3f); });
 
         GameObject prompt = Make("Prompt", new Vector3(0, -2));
         SuperTextMesh text = Add<SuperTextMesh>(prompt);
