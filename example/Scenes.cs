@@ -254,7 +254,7 @@ public static class Scenes
         Add<SoundService>(services, s => s.audioSource = Add<AudioSource>(Make("Sound", Vector3.zero, services.transform)));
         Add<MusicService>(services, m =>
         {
-            m.audioSource = Add<AudioSource>(Make("Music", Vector3.zero, services.transform), a => a.loop = true);
+            m.audioSource = Add<AudioSource>(Make("Music", Vector3.zero, services.transform));
             m.songs = new[] { "TitleTheme", "SelectTheme", "ForestTheme", "BossTheme" }.Select(Sound).ToList();
         });
 

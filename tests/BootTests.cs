@@ -101,8 +101,7 @@ public class BootTests
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
-        Play.Start("Preloader");
-        Host.Reset();
+        Play.Reset();
         try
         {
             Console.SetIn(new StreamReader("../../../../example/intro.txt"));

@@ -10,6 +10,14 @@ public static class Play
 {
     public static void Start(string scene)
     {
+        Reset();
+        Scenes.Register();
+        SceneManager.LoadScene(scene);
+    }
+
+    /// <summary>An empty world with no services, a 16:9 screen and a fixed random seed.</summary>
+    public static void Reset()
+    {
         Host.Reset();
         foreach (var service in typeof(ServiceLocator).GetProperties())
         {
@@ -18,8 +26,6 @@ public static class Play
         Screen.width = 1920;
         Screen.height = 1080;
         UnityEngine.Random.InitState(1);
-        Scenes.Register();
-        SceneManager.LoadScene(scene);
     }
 
     public static string Scene => SceneManager.GetActiveScene().name;

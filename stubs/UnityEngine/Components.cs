@@ -31,14 +31,12 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [NonSerialized]
-        internal bool isVisibleNow;
-        [NonSerialized]
         private Material instance;
 
         public bool enabled = true;
         public Material sharedMaterial;
 
-        public bool isVisible { get => isVisibleNow; internal set => isVisibleNow = value; }
+        public bool isVisible { get; internal set; }
 
         /// <summary>As in the engine, the first read gives this renderer its own copy.</summary>
         public Material material
@@ -94,7 +92,6 @@ namespace UnityEngine
 
         public float volume = 1f;
         public bool mute;
-        public bool loop;
         public float time;
 
         public bool isPlaying { get; private set; }

@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         internal bool destroyed;
 
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         internal virtual bool IsDestroyed => destroyed;
 
@@ -84,7 +84,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)World.AddComponent(this, typeof(T));
 
-        public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public T GetComponentInParent<T>()
         {
@@ -110,13 +110,13 @@ namespace UnityEngine
         public GameObject gameObject { get; private set; }
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         internal override bool IsDestroyed => destroyed || gameObject.destroyed;
 
         internal void Attach(GameObject owner)
         {
             gameObject = owner;
-            name = owner.name;
         }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();

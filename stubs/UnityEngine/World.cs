@@ -131,6 +131,7 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, map);
+            copy.name = source.name + "(Clone)";
             copy.transform.localPosition = position ?? source.transform.position;
             copy.transform.localRotation = rotation ?? source.transform.rotation;
             copy.transform.localScale = source.transform.lossyScale;
@@ -151,7 +152,7 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(source.asset ? source.name + "(Clone)" : source.name);
+            GameObject copy = new GameObject(source.name);
             copy.tag = source.tag;
             copy.layer = source.layer;
             copy.SetActiveWithoutAwake(source.activeSelf);
@@ -160,7 +161,7 @@ namespace UnityEngine
             copy.transform.localScale = source.transform.localScale;
             map[source] = copy;
             map[source.transform] = copy.transform;
-            foreach (Component component in source.components.Where(c => !(c is Transform) && !c.destroyed))
+            foreach (Component component in source.components.Where(c => !(c is Transform)))
             {
                 Component clone = (Component)Activator.CreateInstance(component.GetType(), true);
                 clone.Attach(copy);
