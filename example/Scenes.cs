@@ -176,23 +176,30 @@ public static class Scenes
         Battler shell = Body("ArtilleryShell", Vector3.zero, BattlerType.None, 0, 1f, "Fall", "Blast");
         shell.GetComponent<BoxCollider2D>().enabled = false;
         Add<BattlerMoveNoCollision>(shell.gameObject);
-        Add<BattlerAiDangerZone>(shell.gameObject, a =>
-        {
-            a.boxSize = new Vector2(1f, 1f);
-            a.damageLayerMask = Mask(Heroes);
-            a.damage = 2;
-            a.idleDuration = 0f;
-            a.windupDuration = 0.6f;
-            a.activeDuration = 0.2f;
-            a.tintColor = Color.red;
-            a.flashTime = 0.2f;
-            a.spriteAnimators = new List<SpriteAnimator> { shell.GetComponent<BattlerSprite>().animator };
-            a.idleAnim = "Fall";
-            a.windupAnim = "Fall";
-            a.activeAnim = "Blast";
-        });
+        DangerZone(shell, new Vector2(1f, 1f), 2, 0f, 0f, 0.6f, 0.2f, "Fall", "Fall", "Blast");
         Add<DestroyAfterLifetime>(shell.gameObject, d => d.lifetime = 0.8f);
         return shell.gameObject;
+    }
+
+    /// <summary>Hurts the heroes in its box while active; the animations are for idle, windup and active.</summary>
+    private static void DangerZone(Battler owner, Vector2 box, int damage, float initialDelay, float idle, float windup, float active, params string[] animations)
+    {
+        Add<BattlerAiDangerZone>(owner.gameObject, a =>
+        {
+            a.boxSize = box;
+            a.damageLayerMask = Mask(Heroes);
+            a.damage = damage;
+            a.initialDelay = initialDelay;
+            a.idleDuration = idle;
+            a.windupDuration = windup;
+            a.activeDuration = active;
+            a.tintColor = Color.red;
+            a.flashTime = 0.2f;
+            a.spriteAnimators = new List<SpriteAnimator> { owner.GetComponent<BattlerSprite>().animator };
+            a.idleAnim = animations[0];
+            a.windupAnim = animations[1];
+            a.activeAnim = animations[2];
+        });
     }
 
     /// <summary>A hero class: the Rogue shows its hp in popups, the Wizard cycles two shots.</summary>
@@ -482,22 +489,7 @@ public static class Scenes
         });
 
         Battler zone = Enemy("DangerZone", new Vector3(12, -2), 4, "Idle", "Windup", "Active");
-        Add<BattlerAiDangerZone>(zone.gameObject, a =>
-        {
-            a.boxSize = new Vector2(2, 1.2f);
-            a.damageLayerMask = Mask(Heroes);
-            a.damage = 1;
-            a.initialDelay = 0.5f;
-            a.idleDuration = 1f;
-            a.windupDuration = 0.5f;
-            a.activeDuration = 0.5f;
-            a.tintColor = Color.red;
-            a.flashTime = 0.2f;
-            a.spriteAnimators = new List<SpriteAnimator> { zone.GetComponent<BattlerSprite>().animator };
-            a.idleAnim = "Idle";
-            a.windupAnim = "Windup";
-            a.activeAnim = "Active";
-        });
+        DangerZone(zone, new Vector2(2, 1.2f), 1, 0.5f, 1f, 0.5f, 0.5f, "Idle", "Windup", "Active");
 
         Battler follower = Enemy("Follower", new Vector3(14, 3), 3, "Walk", "Shoot");
         Add<BattlerMoveHitWalls>(follower.gameObject, m => { m.boxSize = Vector2.one; m.stopOnCollision = Mask(Walls); });

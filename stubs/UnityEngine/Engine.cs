@@ -18,11 +18,9 @@ namespace UnityEngine
         public static float unscaledDeltaTime => step;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static int frameCount { get; private set; }
 
         internal static void Advance()
         {
-            frameCount++;
             time += deltaTime;
             unscaledTime += unscaledDeltaTime;
         }
@@ -31,7 +29,6 @@ namespace UnityEngine
         {
             timeScale = 1f;
             time = unscaledTime = 0f;
-            frameCount = 0;
         }
     }
 
@@ -61,7 +58,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 
