@@ -467,6 +467,20 @@ public static class Scenes
         Add<BattlerGun>(enemy.gameObject, g => { g.projectile = prefabs["EnemyShot"]; g.spawnOffset = new Vector3(-0.6f, 0); g.shotSfx = Sound("EnemyShot"); });
     }
 
+    /// <summary>Walks between the points, stopped by walls, and fires an enemy shot after each walk.</summary>
+    private static void MoveBetweenPoints(Battler enemy, float size, float recovery, params Vector3[] points)
+    {
+        Add<BattlerMoveHitWalls>(enemy.gameObject, m => { m.boxSize = new Vector2(size, size); m.stopOnCollision = Mask(Walls); });
+        Gun(enemy);
+        Add<BattlerAiMoveBetweenPoints>(enemy.gameObject, a =>
+        {
+            a.moveSpeed = 2f;
+            a.moveTargets = points.Select(p => Make("Point", p).transform).ToList();
+            a.walkBaseDuration = 1f; a.walkExtraDuration = 0.5f; a.fireWindupDuration = 0.3f; a.fireRecoveryDuration = recovery;
+            a.walkAnimation = "Walk"; a.shootAnimation = "Shoot";
+        });
+    }
+
     private static void Forest1()
     {
         LevelStart("ForestTheme");
@@ -531,15 +545,7 @@ public static class Scenes
         });
 
         Battler walker = Enemy("Walker", new Vector3(26, 0), 4, "Walk", "Shoot");
-        Add<BattlerMoveHitWalls>(walker.gameObject, m => { m.boxSize = Vector2.one; m.stopOnCollision = Mask(Walls); });
-        Gun(walker);
-        Add<BattlerAiMoveBetweenPoints>(walker.gameObject, a =>
-        {
-            a.moveSpeed = 2f;
-            a.moveTargets = new List<Transform> { Make("Point", new Vector3(25, 2.5f)).transform, Make("Point", new Vector3(27, -2.5f)).transform, Make("Point", new Vector3(29, 0)).transform };
-            a.walkBaseDuration = 1f; a.walkExtraDuration = 0.5f; a.fireWindupDuration = 0.3f; a.fireRecoveryDuration = 0.5f;
-            a.walkAnimation = "Walk"; a.shootAnimation = "Shoot";
-        });
+        MoveBetweenPoints(walker, 1f, 0.5f, new Vector3(25, 2.5f), new Vector3(27, -2.5f), new Vector3(29, 0));
 
         Battler charger = Enemy("Charger", new Vector3(30, -2), 2, "Run");
         Add<BattlerMoveEnemyDamageBody>(charger.gameObject, m => { m.damage = 1; m.boxSize = Vector2.one; m.damageOnCollision = Mask(Heroes); m.dieOnCollision = Mask(Walls); m.tintColor = Color.red; m.flashTime = 0.2f; });
@@ -554,15 +560,7 @@ public static class Scenes
         Battler boss = Body("Boss", new Vector3(5, 0), BattlerType.Enemy, Enemies, 2f, "Walk", "Shoot");
         Add<BattlerHp>(boss.gameObject, h => h.maxHp = 20);
         Add<BattlerDeathEnemyLoadLevel>(boss.gameObject, d => { d.deathLoadDelay = 1f; d.nextLevel = LevelName.Manual; d.manualSceneName = "Victory"; d.deathSfx = Sound("BossDeath"); });
-        Add<BattlerMoveHitWalls>(boss.gameObject, m => { m.boxSize = new Vector2(2, 2); m.stopOnCollision = Mask(Walls); });
-        Gun(boss);
-        Add<BattlerAiMoveBetweenPoints>(boss.gameObject, a =>
-        {
-            a.moveSpeed = 2f;
-            a.moveTargets = new List<Transform> { Make("Point", new Vector3(8, 2.5f)).transform, Make("Point", new Vector3(8, -2.5f)).transform, Make("Point", new Vector3(10, 0)).transform };
-            a.walkBaseDuration = 1f; a.walkExtraDuration = 0.5f; a.fireWindupDuration = 0.3f; a.fireRecoveryDuration = 0.3f;
-            a.walkAnimation = "Walk"; a.shootAnimation = "Shoot";
-        });
+        MoveBetweenPoints(boss, 2f, 0.3f, new Vector3(8, 2.5f), new Vector3(8, -2.5f), new Vector3(10, 0));
         WakeWhenSeen(boss);
     }
 
