@@ -265,8 +265,8 @@ public static class Scenes
             m.songs = new[] { "TitleTheme", "SelectTheme", "ForestTheme", "BossTheme" }.Select(Sound).ToList();
         });
 
-        CameraScroller scroller = Add<CameraScroller>(Make("CameraScroller", Vector3.zero, services.transform));
-        GameObject general = Make("GeneralCamera", new Vector3(0, 0, -10), scroller.transform);
+        GameObject general = Make("GeneralCamera", new Vector3(0, 0, -10), services.transform);
+        CameraScroller scroller = Add<CameraScroller>(general);
         Camera generalCamera = Add<Camera>(general, c => c.orthographicSize = 5f);
         GameObject ui = Make("UICamera", new Vector3(0, -100, -10), services.transform);
         Camera uiCamera = Add<Camera>(ui, c => c.orthographicSize = 5f);
@@ -317,14 +317,14 @@ public static class Scenes
             new LevelService.LevelData
             {
                 sceneName = "Forest1", levelName = LevelName.Forest1,
-                heroStartingPosition = new Vector3(-6, 0), cameraStartingPosition = Vector3.zero,
+                heroStartingPosition = new Vector3(-6, 0), cameraStartingPosition = new Vector3(0, 0, -10),
                 scrollDirection = Vector2.right, scrollDistance = 30f, scrollSpeed = 1.5f,
                 playerScreenMax = new Vector2(7.5f, 4f), playerScreenMin = new Vector2(-8f, -4f),
             },
             new LevelService.LevelData
             {
                 sceneName = "Forest2", levelName = LevelName.Forest2,
-                heroStartingPosition = new Vector3(-6, 0), cameraStartingPosition = Vector3.zero,
+                heroStartingPosition = new Vector3(-6, 0), cameraStartingPosition = new Vector3(0, 0, -10),
                 scrollDirection = Vector2.right, scrollDistance = 4f, scrollSpeed = 1f,
                 playerScreenMax = new Vector2(7.5f, 4f), playerScreenMin = new Vector2(-8f, -4f),
             },

@@ -45,8 +45,6 @@ public class BattlerDeathEnemyLoadLevel : MonoBehaviour, IBattlerDeath
 
     public void DieSilently()
     {
-        // Runs on every call, not only the first, since it sits outside the alive check.
-        ServiceLocator.Level.GetPlayerController().PrepareForLevelChange();
         if (owner.ai != null)
         {
             owner.ai.Sleep();
@@ -54,10 +52,10 @@ public class BattlerDeathEnemyLoadLevel : MonoBehaviour, IBattlerDeath
 
         if (alive)
         {
+            ServiceLocator.Level.GetPlayerController().PrepareForLevelChange();
             alive = false;
+            Invoke("DieForReal", deathLoadDelay);
         }
-        // Each call schedules another DieForReal, so calling this twice triggers two loads.
-        Invoke("DieForReal", deathLoadDelay);
     }
 
     private void DieForReal()

@@ -24,16 +24,8 @@ public class SceneService : MonoBehaviour, ISceneService
         ServiceLocator.Scene = this;
     }
 
-    /// <summary>
-    /// A call while a load runs is ignored.
-    /// </summary>
     public void LoadScene(string newSceneName, TransitionType newTransitionOut = TransitionType.FadeOut, TransitionType newTransitionIn = TransitionType.FadeIn, float transitionOutTime = 0.5f, float newTransitionInTime = 0.5f, float newForcedPause = 0.5f)
     {
-        if (IsSceneLoading())
-        {
-            return;
-        }
-
         sceneName = newSceneName;
         transitionIn = newTransitionIn;
         transitionInTime = newTransitionInTime;

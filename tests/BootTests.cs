@@ -29,33 +29,63 @@ public class BootTests
     }
 
     [Fact]
-    public void TestPreloaderStartsForest1WithItsPresetParty()
+    public void TestPreloaderStartsForest1WithItsPresetPartyAndASecondGameStartsItTheSame()
     {
         Play.Start("TestPreloader");
-        Play.Wait(2f);
+        (Vector3 camera, Vector3 leader) first = LevelStart();
 
-        Assert.Equal("Forest1", Play.Scene);
+        Assert.Equal(0f, first.camera.x, 1);
+        Assert.Equal(-10f, first.camera.z);
+        Assert.Equal(-6f, first.leader.x, 1);
         var heroes = Play.Heroes();
         Assert.Equal(new[] { HeroClass.Barbarian, HeroClass.Wizard, HeroClass.Rogue }, heroes.ConvertAll(h => h.heroClass));
         Assert.Equal(new[] { 9, 6, 5 }, heroes.ConvertAll(h => h.hp.GetCurrentHp()));
         // Rank two stands two above the leader, rank three two below.
         Assert.Equal(heroes[0].transform.position + Vector3.up * 2, heroes[1].transform.position);
         Assert.Equal(heroes[0].transform.position + Vector3.down * 2, heroes[2].transform.position);
+
+        // Through Forest2's boss and Victory back to the title, then a new party into Forest1.
+        Play.ClearEnemies();
+        Play.RunToWinZone();
+        Play.Wait(1.6f);
+        Play.Enemy("Boss").hp.TakeDamage(20);
+        Play.Wait(6f);
+        Assert.Equal("Title", Play.Scene);
+        Play.Press(KeyCode.Return);
+        Play.Wait(1.6f);
+        for (int i = 0; i < 4; i++)
+        {
+            Play.Press(KeyCode.Return);
+        }
+
+        Assert.Equal(first, LevelStart());
+    }
+
+    /// <summary>The general camera and the leader on the first frame of Forest1.</summary>
+    private static (Vector3, Vector3) LevelStart()
+    {
+        for (int i = 0; i < 600 && Play.Scene != "Forest1"; i++)
+        {
+            Host.Step();
+        }
+        Host.Step();
+        return (ServiceLocator.Camera.GetCameraByType(CameraType.General).transform.position, Play.Heroes()[0].transform.position);
     }
 
     [Fact]
     public void SceneChangeFadesOutLoadsPausesAndFadesIn()
     {
         Play.Start("Preloader");
-        Play.Wait(2.2f);
+        Play.Wait(1.2f);
         SpriteRenderer fade = Play.Find<SpriteRenderer>("Fade");
+        Assert.Equal("Title", Play.Scene);
+        Assert.True(ServiceLocator.Scene.IsSceneLoading());
 
+        // Pressed while the title still fades in, the load to class select takes over.
         Play.Press(KeyCode.Return);
         Play.Wait(0.3f);
         Assert.True(ServiceLocator.Scene.IsSceneLoading());
         Assert.Equal("Title", Play.Scene);
-        Play.Press(KeyCode.Return);
-        ServiceLocator.Scene.LoadScene("Victory");
 
         Play.Wait(0.4f);
         Assert.Equal("ClassSelect", Play.Scene);

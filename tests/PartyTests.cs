@@ -127,7 +127,10 @@ public class PartyTests
         Battler boss = Play.Enemy("Boss");
 
         boss.hp.TakeDamage(20);
-        Play.Wait(0.9f);
+        Play.Wait(0.4f);
+        // A second call on the dead boss, as when its AI's lifetime ends, starts no second load.
+        boss.death.DieSilently();
+        Play.Wait(0.5f);
         Assert.Equal("Forest2", Play.Scene);
         Play.Wait(0.7f);
 

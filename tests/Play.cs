@@ -57,6 +57,11 @@ public static class Play
     {
         Start("TestPreloader");
         Wait(2f);
+        ClearEnemies();
+    }
+
+    public static void ClearEnemies()
+    {
         foreach (Battler enemy in All<Battler>().Where(b => b.battlerType == BattlerType.Enemy))
         {
             Object.Destroy(enemy.gameObject);
