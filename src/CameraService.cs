@@ -22,7 +22,15 @@ public class CameraService : MonoBehaviour, ICameraService
 
     public CameraController GetCameraControllerByType(CameraType type)
     {
-        return cameraControllers.Find(controller => controller.type == type);
+        foreach (CameraController controller in cameraControllers)
+        {
+            if (controller.type == type)
+            {
+                return controller;
+            }
+        }
+
+        return null;
     }
 
     public Camera GetCameraByType(CameraType type)
@@ -79,7 +87,12 @@ public class CameraService : MonoBehaviour, ICameraService
 
     public void ShakeCamerasForTimeWithPower(List<CameraType> camTypes, float power, float time, bool overrideShake = false)
     {
-        cameraShake.StartShake(camTypes.ConvertAll(GetCameraControllerByType), power, time, overrideShake);
+        List<CameraController> controllers = new List<CameraController>();
+        foreach (CameraType camType in camTypes)
+        {
+            controllers.Add(GetCameraControllerByType(camType));
+        }
+        cameraShake.StartShake(controllers, power, time, overrideShake);
     }
 
     public void StopCameraShake()

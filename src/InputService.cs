@@ -16,6 +16,7 @@ public class InputService : MonoBehaviour, IInputService
     private Dictionary<string, ButtonAction> virtualButtons = new Dictionary<string, ButtonAction>();
     private Dictionary<string, bool> toggles = new Dictionary<string, bool>();
 
+    #region Life Cycle
     private void Awake()
     {
         ConnectToServiceLocator();
@@ -42,7 +43,9 @@ public class InputService : MonoBehaviour, IInputService
     {
         return disabled || blockTimer > 0;
     }
+    #endregion Life Cycle
 
+    #region Modes
     /// <summary>
     /// Also ends DisableInput.
     /// </summary>
@@ -65,6 +68,13 @@ public class InputService : MonoBehaviour, IInputService
         disabled = true;
     }
 
+    public void BlockInputs(float duration = 0)
+    {
+        blockTimer = duration;
+    }
+    #endregion Modes
+
+    #region Buttons
     public bool GetButton(string button, InputDeviceSlot slot = InputDeviceSlot.any)
     {
         return !IsBlocked() && Sinput.GetButton(button, slot);
@@ -101,12 +111,9 @@ public class InputService : MonoBehaviour, IInputService
         }
         return ButtonAction.NOTHING;
     }
+    #endregion Buttons
 
-    public void BlockInputs(float duration = 0)
-    {
-        blockTimer = duration;
-    }
-
+    #region Virtual Buttons
     public void SetVirtualButton(string inputId, ButtonAction action)
     {
         virtualButtons[inputId] = action;
@@ -114,14 +121,21 @@ public class InputService : MonoBehaviour, IInputService
 
     public ButtonAction GetVirtualButtonAction(string inputId)
     {
-        return virtualButtons.TryGetValue(inputId, out ButtonAction action) ? action : ButtonAction.NOTHING;
+        ButtonAction action;
+        if (virtualButtons.TryGetValue(inputId, out action))
+        {
+            return action;
+        }
+        return ButtonAction.NOTHING;
     }
 
     public void ResetAllVirtualInputs()
     {
         virtualButtons.Clear();
     }
+    #endregion Virtual Buttons
 
+    #region Mouse
     /// <summary>
     /// The mouse's movement from the press of its first button to this frame's release, else zero.
     /// </summary>
@@ -143,6 +157,13 @@ public class InputService : MonoBehaviour, IInputService
         return Input.mouseScrollDelta * mouseSensitivity;
     }
 
+    public void SetMouseSensitivity(float newMouseSensitivity)
+    {
+        mouseSensitivity = newMouseSensitivity;
+    }
+    #endregion Mouse
+
+    #region Toggles
     public void SetToggle(string button, bool enable)
     {
         toggles[button] = enable;
@@ -153,11 +174,12 @@ public class InputService : MonoBehaviour, IInputService
     /// </summary>
     public bool GetToggle(string button, bool enable)
     {
-        return toggles.TryGetValue(button, out bool value) ? value : enable;
+        bool value;
+        if (toggles.TryGetValue(button, out value))
+        {
+            return value;
+        }
+        return enable;
     }
-
-    public void SetMouseSensitivity(float sensitivity)
-    {
-        mouseSensitivity = sensitivity;
-    }
+    #endregion Toggles
 }

@@ -26,6 +26,7 @@ public class MusicService : MonoBehaviour, IMusicService
     private float fadeDuration;
     private float fadeTimer;
 
+    #region Life Cycle
     private void Awake()
     {
         ConnectToServiceLocator();
@@ -35,7 +36,9 @@ public class MusicService : MonoBehaviour, IMusicService
     {
         ServiceLocator.Music = this;
     }
+    #endregion Life Cycle
 
+    #region Playback
     /// <summary>
     /// A song already playing goes on unless a restart is asked for. A name with no clip changes
     /// nothing.
@@ -46,7 +49,7 @@ public class MusicService : MonoBehaviour, IMusicService
         {
             return;
         }
-        AudioClip clip = songs.Find(s => s.name == song);
+        AudioClip clip = GetSongByName(song);
         if (clip == null)
         {
             return;
@@ -60,7 +63,7 @@ public class MusicService : MonoBehaviour, IMusicService
 
     public void SwapTrackAtSameTimestamp(string song)
     {
-        AudioClip clip = songs.Find(s => s.name == song);
+        AudioClip clip = GetSongByName(song);
         if (clip == null)
         {
             return;
@@ -71,6 +74,22 @@ public class MusicService : MonoBehaviour, IMusicService
         audioSource.time = timestamp;
         audioSource.Play();
         currentTrack = song;
+    }
+
+    /// <summary>
+    /// The clip of that name, or null when none has it.
+    /// </summary>
+    private AudioClip GetSongByName(string song)
+    {
+        foreach (AudioClip clip in songs)
+        {
+            if (clip.name == song)
+            {
+                return clip;
+            }
+        }
+
+        return null;
     }
 
     public void Pause(float fadeTime = 0)
@@ -99,9 +118,9 @@ public class MusicService : MonoBehaviour, IMusicService
         return currentTrack;
     }
 
-    public void SetBaseVolume(float volume = 1)
+    public void SetBaseVolume(float newBaseVolume = 1)
     {
-        baseVolume = volume;
+        baseVolume = newBaseVolume;
         if (state == State.Idle && audioSource.isPlaying)
         {
             audioSource.volume = baseVolume;
@@ -112,7 +131,9 @@ public class MusicService : MonoBehaviour, IMusicService
     {
         return baseVolume;
     }
+    #endregion Playback
 
+    #region Fades
     private void Update()
     {
         switch (state)
@@ -141,7 +162,11 @@ public class MusicService : MonoBehaviour, IMusicService
     private void UpdateFade(float elapsed)
     {
         fadeTimer += elapsed;
-        float progress = fadeDuration <= 0f ? 1f : Mathf.Clamp01(fadeTimer / fadeDuration);
+        float progress = 1f;
+        if (fadeDuration > 0f)
+        {
+            progress = Mathf.Clamp01(fadeTimer / fadeDuration);
+        }
         audioSource.volume = fadeFrom + (fadeTo - fadeFrom) * progress;
         if (progress < 1f)
         {
@@ -159,4 +184,5 @@ public class MusicService : MonoBehaviour, IMusicService
         }
         state = State.Idle;
     }
+    #endregion Fades
 }

@@ -40,10 +40,18 @@ public class PlayerController : MonoBehaviour
     private Vector2 screenMin;
     private Vector2 scrollOffset;
 
+    #region Party Setup
     public void InitializeHero(HeroRank rank, Battler battler, int hp)
     {
         heroes[(int)rank - 1] = battler;
-        party = new List<Battler>(System.Array.FindAll(heroes, hero => hero != null));
+        party.Clear();
+        foreach (Battler hero in heroes)
+        {
+            if (hero != null)
+            {
+                party.Add(hero);
+            }
+        }
         battler.transform.parent = transform;
         battler.hp.SetHp(hp);
     }
@@ -64,15 +72,17 @@ public class PlayerController : MonoBehaviour
         heroes = new Battler[3];
         party.Clear();
     }
+    #endregion Party Setup
 
+    #region Movement
     /// <summary>
     /// Places the leader at the start position, the others at their offsets from it, and starts
     /// taking input. The bounds are offsets from the general camera's position.
     /// </summary>
-    public void InitializeMovement(Vector3 heroStartingPosition, Vector2 playerScreenMax, Vector2 playerScreenMin)
+    public void InitializeMovement(Vector3 heroStartingPosition, Vector2 newScreenMax, Vector2 newScreenMin)
     {
-        screenMax = playerScreenMax;
-        screenMin = playerScreenMin;
+        screenMax = newScreenMax;
+        screenMin = newScreenMin;
         scrollOffset = Vector2.zero;
         if (party.Count > 0)
         {
@@ -137,13 +147,19 @@ public class PlayerController : MonoBehaviour
     {
         scrollOffset += offset;
     }
+    #endregion Movement
 
+    #region Party Changes
     /// <summary>
     /// The first hero still in the party leads; with none, this object's position.
     /// </summary>
     public Vector3 GetLeaderPosition()
     {
-        return party.Count > 0 ? party[0].transform.position : transform.position;
+        if (party.Count > 0)
+        {
+            return party[0].transform.position;
+        }
+        return transform.position;
     }
 
     public void RemoveHeroByBattler(Battler battler)
@@ -162,11 +178,10 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void PrepareForLevelChange()
     {
-        ServiceLocator.Status.SetPlayerStatusManually(
-            party.Count > 0 ? party[0] : null,
-            party.Count > 1 ? party[1] : null,
-            party.Count > 2 ? party[2] : null,
-            ServiceLocator.Status.GetMoney(0));
+        // Places past the party's end stay null, which the status keeps as empty.
+        Battler[] keptHeroes = new Battler[3];
+        party.CopyTo(keptHeroes);
+        ServiceLocator.Status.SetPlayerStatusManually(keptHeroes[0], keptHeroes[1], keptHeroes[2], ServiceLocator.Status.GetMoney(0));
         ServiceLocator.Music.Stop();
         foreach (Battler hero in party)
         {
@@ -174,7 +189,9 @@ public class PlayerController : MonoBehaviour
         }
         state = State.Idle;
     }
+    #endregion Party Changes
 
+    #region Hp Bars
     public void UpdateUiByBattler(Battler battler, bool dead)
     {
         // A hero cleared from the party has no bar any more.
@@ -193,4 +210,5 @@ public class PlayerController : MonoBehaviour
         bar.Show();
         bar.SetPercent(battler.hp.GetHpPercent(), false, true);
     }
+    #endregion Hp Bars
 }

@@ -14,6 +14,7 @@ public class SceneService : MonoBehaviour, ISceneService
     private float transitionInTime;
     private float forcedPause;
 
+    #region Life Cycle
     private void Awake()
     {
         ConnectToServiceLocator();
@@ -23,7 +24,9 @@ public class SceneService : MonoBehaviour, ISceneService
     {
         ServiceLocator.Scene = this;
     }
+    #endregion Life Cycle
 
+    #region Loading
     public void LoadScene(string newSceneName, TransitionType newTransitionOut = TransitionType.FadeOut, TransitionType newTransitionIn = TransitionType.FadeIn, float transitionOutTime = 0.5f, float newTransitionInTime = 0.5f, float newForcedPause = 0.5f)
     {
         sceneName = newSceneName;
@@ -44,7 +47,9 @@ public class SceneService : MonoBehaviour, ISceneService
     {
         return step != SceneLoadStep.Idle;
     }
+    #endregion Loading
 
+    #region Load Steps
     private void Update()
     {
         switch (step)
@@ -107,4 +112,5 @@ public class SceneService : MonoBehaviour, ISceneService
             step = SceneLoadStep.Idle;
         }
     }
+    #endregion Load Steps
 }

@@ -24,8 +24,8 @@ public class SoundService : MonoBehaviour, ISoundService
         audioSource.PlayOneShot(clip, volume * baseVolume);
     }
 
-    public void SetBaseVolume(float volume = 1f)
+    public void SetBaseVolume(float newBaseVolume = 1f)
     {
-        baseVolume = volume;
+        baseVolume = newBaseVolume;
     }
 }

@@ -27,20 +27,36 @@ public class SpriteAnimator : MonoBehaviour
     /// <summary>
     /// A name with no animation changes nothing.
     /// </summary>
-    public void Play(string animationName, bool loop = true, int startFrame = 0)
+    public void Play(string animationName, bool newLoop = true, int startFrame = 0)
     {
-        SpriteAnimation animation = animations.Find(a => a.name == animationName);
+        SpriteAnimation animation = GetAnimationByName(animationName);
         if (animation == null)
         {
             return;
         }
 
         current = animation;
-        this.loop = loop;
+        loop = newLoop;
         finished = false;
         frame = startFrame;
         frameTimer = 0f;
         ShowFrame();
+    }
+
+    /// <summary>
+    /// The animation of that name, or null when none has it.
+    /// </summary>
+    private SpriteAnimation GetAnimationByName(string animationName)
+    {
+        foreach (SpriteAnimation animation in animations)
+        {
+            if (animation.name == animationName)
+            {
+                return animation;
+            }
+        }
+
+        return null;
     }
 
     public bool IsPlaying(string animationName)

@@ -40,6 +40,9 @@ public static class Sinput
         { "Join", new[] { KeyCode.Return } },
     };
 
+    /// <summary>When each held key was seen going down, for the repeat.</summary>
+    private static readonly Dictionary<KeyCode, float> pressedAt = new Dictionary<KeyCode, float>();
+
     private static KeyCode[] Keys(string control, InputDeviceSlot slot)
     {
         if (slot != InputDeviceSlot.any && slot != InputDeviceSlot.keyboard)
@@ -58,7 +61,7 @@ public static class Sinput
     {
         foreach (KeyCode key in Keys(control, slot))
         {
-            float held = Input.GetKeyHeldTime(key);
+            float held = HeldTime(key);
             float before = held - Time.unscaledDeltaTime;
             if (Input.GetKeyDown(key) || (held >= repeatDelay && (before < repeatDelay || (int)((held - repeatDelay) / repeatInterval) > (int)((before - repeatDelay) / repeatInterval))))
             {
@@ -66,6 +69,21 @@ public static class Sinput
             }
         }
         return false;
+    }
+
+    /// <summary>Seconds since the key was seen going down (from now when its press went unseen), 0 when it is up.</summary>
+    private static float HeldTime(KeyCode key)
+    {
+        if (!Input.GetKey(key))
+        {
+            pressedAt.Remove(key);
+            return 0f;
+        }
+        if (Input.GetKeyDown(key) || !pressedAt.ContainsKey(key))
+        {
+            pressedAt[key] = Time.unscaledTime;
+        }
+        return Time.unscaledTime - pressedAt[key];
     }
 
     /// <summary>The slot whose key for the control went down this frame, else InputDeviceSlot.any.</summary>

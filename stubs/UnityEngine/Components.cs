@@ -130,11 +130,11 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public int clearCount { get; private set; }
 
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Clear() => clearCount++;
+        /// <summary>No particles are made here, so there are none to clear.</summary>
+        public void Clear() { }
     }
 
     public class Collider2D : Behaviour

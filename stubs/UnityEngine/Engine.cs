@@ -49,7 +49,6 @@ namespace UnityEngine
         private static HashSet<KeyCode> up = new HashSet<KeyCode>();
         private static HashSet<KeyCode> pendingDown = new HashSet<KeyCode>();
         private static HashSet<KeyCode> pendingUp = new HashSet<KeyCode>();
-        private static readonly Dictionary<KeyCode, float> pressedAt = new Dictionary<KeyCode, float>();
         private static Vector2 pendingScroll;
 
         public static Vector3 mousePosition { get; internal set; }
@@ -60,9 +59,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-
-        /// <summary>Not in the engine: seconds since a held key went down (0 when it is up), for Sinput's repeat.</summary>
-        public static float GetKeyHeldTime(KeyCode key) => held.Contains(key) ? Time.unscaledTime - pressedAt[key] : 0f;
 
         internal static void SetKeys(IEnumerable<KeyCode> keys)
         {
@@ -80,10 +76,6 @@ namespace UnityEngine
             up = pendingUp;
             pendingDown = new HashSet<KeyCode>();
             pendingUp = new HashSet<KeyCode>();
-            foreach (KeyCode key in down)
-            {
-                pressedAt[key] = Time.unscaledTime;
-            }
             mouseScrollDelta = pendingScroll;
             pendingScroll = Vector2.zero;
         }
