@@ -348,7 +348,7 @@ public static class Scenes
         GameObject bar = Make("HpBar", new Vector3(-6, y), player.transform);
         bar.transform.localScale = new Vector3(3, 0.3f, 1);
         Picture(bar, "Bar");
-        Add<ResizingBarSimple>(bar, b => b.animationSpeed = 130);
+        Add<ResizingBarSimple>(bar, b => { b.animationSpeed = 130; b.localFullSize = Vector3.zero; });
         return bar;
     }
 
@@ -375,7 +375,7 @@ public static class Scenes
         Add<ChangeCameraSizeByAspectRatio>(title, c => { c.cam = ServiceLocator.Camera?.GetCameraByType(CameraType.General); c.sixteenNineSize = 5f; c.sixteenTenSize = 5.6f; });
         Add<QuitOnInput>(title, q => q.quit = KeyCode.Escape);
 
-        GameObject logo = Make("Logo", new Vector3(0, 2));
+        GameObject logo = Make("Logo", Vector3.zero);
         Picture(logo, "Logo");
         Add<MoveBasedOnResolution>(logo, m => { m.sixteenNinePosition = new Vector3(0, 2); m.sixteenTenPosition = new Vector3(0, 2.5f); });
         Add<ObjectBounce>(logo, b => { b.speed = 0.5f; b.distance = new Vector3(0, 0.3f); });

@@ -133,9 +133,6 @@ public class BattlerHpHero : MonoBehaviour, IBattlerHp
     public void SetHp(int newValue)
     {
         hp = newValue;
-        // The UI is refreshed both before and after clamping, so it can briefly show an unclamped
-        // value.
-        UpdateUi();
         if (hp > maxHp)
         {
             hp = maxHp;

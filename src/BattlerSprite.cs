@@ -238,9 +238,9 @@ public class BattlerSprite : MonoBehaviour, IBattlerSprite
     private void UpdateShake()
     {
         // The offset always comes from the shake home, never from the last frame. Random.Range
-        // with ints returns 0 to 7, so the jitter runs only in +x and +y.
+        // with ints returns -7 to 7, so the jitter runs both ways on x and y.
         sprite.transform.localPosition = shakeHomePosition + 
-                                       (new Vector3(Random.Range(0, 8), Random.Range(0, 8), 0)) *        
+                                       (new Vector3(Random.Range(-7, 8), Random.Range(-7, 8), 0)) *        
                                        shakePower * Time.deltaTime;
 
         moveStateTimer -= Time.deltaTime;
@@ -269,8 +269,8 @@ public class BattlerSprite : MonoBehaviour, IBattlerSprite
         // Move along a point and a midpoint curve from start to end
         moveStateTimer += Time.deltaTime * (1 / curveDuration);
 
-        Vector3 A = Vector3.Lerp(curveStartPosition, curveMidpointPosition, moveStateTimer / curveDuration);
-        Vector3 B = Vector3.Lerp(curveMidpointPosition, targetPosition, moveStateTimer / curveDuration);
+        Vector3 A = Vector3.Lerp(curveStartPosition, curveMidpointPosition, moveStateTimer);
+        Vector3 B = Vector3.Lerp(curveMidpointPosition, targetPosition, moveStateTimer);
 
         transform.position = Vector3.Lerp(A,B, moveStateTimer);
 
@@ -450,7 +450,7 @@ public class BattlerSprite : MonoBehaviour, IBattlerSprite
         // Instantly apply the change (one frame)
         else
         {
-            transform.Rotate(rotationAngles);
+            sprite.transform.rotation = Quaternion.Euler(rotationAngles);
         }
         
     }
@@ -734,8 +734,7 @@ public class BattlerSprite : MonoBehaviour, IBattlerSprite
 
     public Transform GetSpriteTransform()
     {
-        // Returns the root transform, not the sprite child.
-        return transform;
+        return sprite.transform;
     }
     #endregion
 }

@@ -212,7 +212,7 @@ public class CameraController : MonoBehaviour
 
     public void SetNewHomePosition()
     {
-        cam.transform.position = homePosition;
+        homePosition = cam.transform.position;
     }
 
     public void ResetToHomePosition()

@@ -39,9 +39,10 @@ public class CameraShake : MonoBehaviour
 
 	public void StartShake(List<CameraController> newCams, float newPower, float newTime, bool overrideOtherShake = true)
     {
-		overrideOtherShake = false;
 		if (state != State.Idle && !overrideOtherShake)
 			return;
+		if (state != State.Idle)
+			StopShake();
 
 		activeCams.Clear();
 		foreach (var cam in newCams)
@@ -78,10 +79,9 @@ public class CameraShake : MonoBehaviour
 		foreach(var cam in activeCams)
         {
 			// The offset is rebuilt from the home position each frame, so it never builds up.
-			// Integer Random.Range excludes its max, so each axis gets 0..24 × power × frame time,
-			// which is always zero or positive.
+			// Integer Random.Range excludes its max, so each axis gets -24..24 × power × frame time.
 			cam.cam.transform.position = cam.GetHomePosition() +
-				new Vector3(Random.Range(0, 25), Random.Range(0, 25), 0) * power * Time.unscaledDeltaTime;
+				new Vector3(Random.Range(-24, 25), Random.Range(-24, 25), 0) * power * Time.unscaledDeltaTime;
         }
 
 		timer -= Time.unscaledDeltaTime;

@@ -12,16 +12,14 @@ public class CameraTransitionObject_Fade : CameraTransitionObject
 
 	public override void Activate(float targetTime = 1.0f)
     {
-        // The base sets stateTimer to 1, so the fade completes after 1 second whatever targetTime
-        // is. targetTime only sets how fast lerp climbs.
-        base.Activate();
+        base.Activate(targetTime);
         fadeOutTime = targetTime;
         lerp = 0.0f;
     }
 
 	public override void Deactivate(float targetTime = 1.0f)
     {
-        base.Deactivate();
+        base.Deactivate(targetTime);
         fadeInTime = targetTime;
         lerp = 0.0f;
     }

@@ -44,10 +44,12 @@ public class BootTests
         Assert.Equal(heroes[0].transform.position + Vector3.up * 2, heroes[1].transform.position);
         Assert.Equal(heroes[0].transform.position + Vector3.down * 2, heroes[2].transform.position);
 
-        // Through Forest2's boss and Victory back to the title, then a new party into Forest1.
+        // Forest2 starts its camera at its own start, not where Forest1 ended; through its boss and
+        // Victory back to the title, then a new party into Forest1.
         Play.ClearEnemies();
         Play.RunToWinZone();
-        Play.Wait(1.6f);
+        Assert.Equal(0f, LevelStart("Forest2").camera.x, 1);
+        Play.Wait(1f);
         Play.Enemy("Boss").hp.TakeDamage(20);
         Play.Wait(6f);
         Assert.Equal("Title", Play.Scene);
@@ -61,10 +63,10 @@ public class BootTests
         Assert.Equal(first, LevelStart());
     }
 
-    /// <summary>The general camera and the leader on the first frame of Forest1.</summary>
-    private static (Vector3, Vector3) LevelStart()
+    /// <summary>The general camera and the leader on the first frame of the level.</summary>
+    private static (Vector3 camera, Vector3 leader) LevelStart(string level = "Forest1")
     {
-        for (int i = 0; i < 600 && Play.Scene != "Forest1"; i++)
+        for (int i = 0; i < 600 && Play.Scene != level; i++)
         {
             Host.Step();
         }
@@ -96,39 +98,20 @@ public class BootTests
         Assert.False(ServiceLocator.Scene.IsSceneLoading());
         Assert.Equal("ClassSelect", Play.Scene);
         Assert.Equal(Color.clear, fade.color);
+
+        // A two-second fade is half way at one second.
+        ServiceLocator.Transition.StartTransition(TransitionType.FadeOut, 2f);
+        Play.Wait(1f);
+        Assert.InRange(fade.color.a, 0.4f, 0.6f);
+        Play.Wait(1f);
+        Assert.Equal(Color.black, fade.color);
     }
 
     [Fact]
     public void ClassSelectPicksThreeCancelsAndStartsTheLevelWithTheParty()
     {
-        Play.ToClassSelect();
-        Play.Press(KeyCode.Return);
-        Play.Press(KeyCode.RightArrow);
-        Play.Press(KeyCode.Return);
-        Play.Press(KeyCode.RightArrow);
-        Play.Press(KeyCode.Return);
-        Play.Press(KeyCode.UpArrow);
-        Play.Press(KeyCode.Return);
-        Assert.Equal("Empty", Play.Find<SpriteRenderer>("Chosen1").sprite.name);
-
-        Play.Press(KeyCode.Return);
-        Play.Press(KeyCode.LeftArrow);
-        Play.Press(KeyCode.Return);
-        Play.Press(KeyCode.LeftArrow);
-        Play.Press(KeyCode.Return);
-        Assert.Equal("Wizard", Play.Find<SpriteRenderer>("Chosen2").sprite.name);
-        Play.Press(KeyCode.Return);
-        Play.Wait(2f);
-
-        Assert.Equal("Forest1", Play.Scene);
-        var status = ServiceLocator.Status.GetPlayerStatus();
-        Assert.Equal(new[] { HeroClass.Fighter, HeroClass.Wizard, HeroClass.Rogue }, new[] { status.hero1.heroClass, status.hero2.heroClass, status.hero3.heroClass });
-        Assert.Equal(new[] { 12, 6, 8 }, Play.Heroes().ConvertAll(h => h.hp.GetCurrentHp()));
-    }
-
-    [Fact]
-    public void ReadmeExamplePlaysFromTheTitleIntoForest1()
-    {
+        // The README's example: three Fighters picked and cancelled, then the Fighter, the Barbarian
+        // and the Wizard started.
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Play.Reset();
@@ -147,5 +130,8 @@ public class BootTests
         string last = output.ToString().Trim().Split('\n')[^1];
         Assert.Contains("scene=Forest1", last);
         Assert.Contains("heroes=[Fighter:12@", last);
+        var status = ServiceLocator.Status.GetPlayerStatus();
+        Assert.Equal(new[] { HeroClass.Fighter, HeroClass.Barbarian, HeroClass.Wizard }, new[] { status.hero1.heroClass, status.hero2.heroClass, status.hero3.heroClass });
+        Assert.Equal(new[] { 12, 16, 6 }, Play.Heroes().ConvertAll(h => h.hp.GetCurrentHp()));
     }
 }

@@ -73,6 +73,10 @@ public class CombatTests
         Assert.True(barbarian.hp.HealDamage(20));
         Assert.Equal(16, barbarian.hp.GetCurrentHp());
 
+        // The Wizard's simple bar, 3 wide, shrinks to its hp percent.
+        GameObject wizardBar = ServiceLocator.Level.GetPlayerController().hpBars[1];
+        heroes[1].hp.TakeDamage(3);
+
         Battler rogue = heroes[2];
         rogue.hp.TakeDamage(2);
         SuperTextMesh popup = Play.Find<SuperTextMesh>("PopupText(Clone)");
@@ -81,9 +85,14 @@ public class CombatTests
         Assert.False(popup.shown);
         Play.Wait(0.3f);
         Assert.True(popup == null);
+        rogue.hp.SetHp(99);
+        Assert.Equal("8", Play.All<SuperTextMesh>("PopupText(Clone)").Single().text);
 
+        Assert.Equal(1.5f, wizardBar.transform.localScale.x, 3);
+        // Past the Wizard's mercy, a killing hit hides its bar.
+        Play.Wait(0.1f);
         heroes[1].hp.TakeDamage(50);
-        Assert.False(ServiceLocator.Level.GetPlayerController().hpBars[1].GetComponent<SpriteRenderer>().enabled);
+        Assert.False(wizardBar.GetComponent<SpriteRenderer>().enabled);
     }
 
     [Fact]

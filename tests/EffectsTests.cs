@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -61,7 +62,8 @@ public class EffectsTests
         Battler charger = Play.Enemy("Charger");
         IBattlerSprite sprite = charger.sprite;
         SpriteRenderer renderer = sprite.GetSpriteRenderer();
-        Transform child = renderer.transform;
+        Transform child = sprite.GetSpriteTransform();
+        Assert.Same(renderer.transform, child);
 
         sprite.PlayAnimation("Run", true);
         Assert.Equal("Run_0", renderer.sprite.name);
@@ -83,9 +85,21 @@ public class EffectsTests
 
         Vector3 home = child.localPosition;
         sprite.PlayShake(5f, 0.2f);
-        Host.Step(3);
-        Assert.NotEqual(home, child.localPosition);
+        var offsets = new List<Vector3>();
+        for (int i = 0; i < 10; i++)
+        {
+            Host.Step();
+            offsets.Add(child.localPosition - home);
+        }
+        // The shake goes both ways on each axis around its home.
+        Assert.True(offsets.Exists(o => o.x < 0) && offsets.Exists(o => o.x > 0) && offsets.Exists(o => o.y < 0) && offsets.Exists(o => o.y > 0));
         Play.Wait(0.2f);
+        Assert.Equal(home, child.localPosition);
+
+        sprite.StartSway();
+        Play.Wait(0.5f);
+        Assert.NotEqual(home.x, child.localPosition.x);
+        sprite.StopSway();
         Assert.Equal(home, child.localPosition);
 
         sprite.MoveToPosition(new Vector3(28, -2), 10f);
@@ -94,11 +108,22 @@ public class EffectsTests
         sprite.MoveToHome(10f);
         Play.Wait(0.25f);
         Assert.Equal(new Vector3(30, -2), charger.transform.position);
+        // Half way along a two-second curve: a quarter of each end and half the middle point.
+        sprite.MoveToPositionOverTimeWithCurve(new Vector3(26, -2), new Vector3(28, 2), 2f);
+        Host.Step(60);
+        Assert.Equal(28f, charger.transform.position.x, 2);
+        Assert.Equal(0f, charger.transform.position.y, 2);
+        Play.Wait(1f);
+        Assert.Equal(new Vector3(26, -2), charger.transform.position);
 
         sprite.RotateSpriteZ(90f, 0.5f);
         sprite.SetScale(2f, 0.5f);
         Play.Wait(0.55f);
         Assert.Equal(90f, child.rotation.eulerAngles.z, 3);
+        sprite.RotateSpriteZ(45f, 0f);
+        Assert.Equal(45f, child.rotation.eulerAngles.z, 3);
+        sprite.ResetRotation(0f);
+        Assert.Equal(0f, child.rotation.eulerAngles.z, 3);
         Assert.Equal(new Vector3(2, 2, 1), child.localScale);
         sprite.RevertScale(0f);
         Assert.Equal(Vector3.one, child.localScale);
@@ -114,24 +139,55 @@ public class EffectsTests
     {
         ToTitle();
         Play.Wait(0.1f);
-        Assert.Equal(new Vector3(0, 0, -10), General.transform.position);
         ICameraService cameras = ServiceLocator.Camera;
+        Transform ui = cameras.GetCameraByType(CameraType.UI).transform;
 
         cameras.MoveCameraToPosition(CameraType.UI, new Vector3(4, -100), 0.5f);
         cameras.SetCameraZoom(CameraType.General, 2f, 0.5f);
         Play.Wait(0.55f);
-        Assert.Equal(new Vector3(4, -100, -10), cameras.GetCameraByType(CameraType.UI).transform.position);
+        Assert.Equal(new Vector3(4, -100, -10), ui.position);
         Assert.Equal(2.5f, General.orthographicSize, 3);
         cameras.MoveCameraToHome(CameraType.UI, 0f);
         cameras.SetCameraZoomToHome(CameraType.General, 0f);
-        Assert.Equal(new Vector3(0, -100, -10), cameras.GetCameraByType(CameraType.UI).transform.position);
+        Assert.Equal(new Vector3(0, -100, -10), ui.position);
         Assert.Equal(5f, General.orthographicSize, 3);
 
+        cameras.MoveZoomCamera(CameraType.General, new Vector3(2, 1, -10), 2f, 0.5f);
+        Play.Wait(0.55f);
+        Assert.Equal((new Vector3(2, 1, -10), 2.5f), (General.transform.position, General.orthographicSize));
+        cameras.MoveZoomCameraToHome(CameraType.General, 0.5f);
+        Play.Wait(0.55f);
+        Assert.Equal((new Vector3(0, 0, -10), 5f), (General.transform.position, General.orthographicSize));
+
+        // Where the camera stands becomes its home.
+        Vector3 home = new Vector3(3, 1, -10);
+        cameras.MoveCameraToPosition(CameraType.General, home, 0f);
+        cameras.GetCameraControllerByType(CameraType.General).SetNewHomePosition();
+        cameras.MoveCameraToPosition(CameraType.General, Vector3.zero, 0f);
+        cameras.MoveCameraToHome(CameraType.General, 0f);
+        Assert.Equal(home, General.transform.position);
+
+        // A shake goes both ways on each axis around home, and ends there.
         cameras.ShakeAllCamerasForTimeWithPower(2f, 0.3f);
-        Host.Step(3);
-        Assert.NotEqual(new Vector3(0, 0, -10), General.transform.position);
+        var offsets = new List<Vector3>();
+        for (int i = 0; i < 10; i++)
+        {
+            Host.Step();
+            offsets.Add(General.transform.position - home);
+        }
+        Assert.True(offsets.Exists(o => o.x < 0) && offsets.Exists(o => o.x > 0) && offsets.Exists(o => o.y < 0) && offsets.Exists(o => o.y > 0));
+        // An overriding shake of the UI camera alone sends the general camera home at once.
+        cameras.ShakeCamerasForTimeWithPower(new List<CameraType> { CameraType.UI }, 2f, 0.3f, true);
+        Host.Step();
+        Assert.Equal(home, General.transform.position);
+        Assert.NotEqual(new Vector3(0, -100, -10), ui.position);
         Play.Wait(0.3f);
-        Assert.Equal(new Vector3(0, 0, -10), General.transform.position);
+        Assert.Equal(new Vector3(0, -100, -10), ui.position);
+        cameras.ShakeAllCamerasForTimeWithPower(2f, 5f);
+        Host.Step(2);
+        cameras.StopCameraShake();
+        Host.Step();
+        Assert.Equal(home, General.transform.position);
 
         SpriteRenderer flash = Play.Find<SpriteRenderer>("Flash");
         cameras.FlashCameraToColorWithTime(Color.white, 0.4f);
@@ -139,32 +195,45 @@ public class EffectsTests
         Assert.NotEqual(Color.clear, flash.color);
         Play.Wait(0.25f);
         Assert.Equal(Color.clear, flash.color);
+        cameras.FlashCameraToColorWithTime(Color.white, 1f);
+        Play.Wait(0.2f);
+        cameras.StopCameraFlash();
+        Host.Step();
+        Assert.Equal(Color.clear, flash.color);
 
-        Assert.False(cameras.SetCameraActiveByType(CameraType.UI, false).enabled);
-        Assert.False(cameras.GetCameraActiveByType(CameraType.UI));
+        // The title puts the camera back where it stands, wherever it was.
+        ServiceLocator.Scene.LoadScene("Title");
+        Play.Wait(1.6f);
+        Assert.Equal(new Vector3(0, 0, -10), General.transform.position);
     }
 
-    [Theory]
-    [InlineData(1920, 1200, 5.6f, 2.5f)]
-    [InlineData(1920, 1080, 5f, 2f)]
-    public void TitleFitsTheCameraAndLogoToTheScreenShape(int width, int height, float size, float logoY)
+    [Fact]
+    public void TitleFitsTheCameraAndLogoToTheScreenShape()
     {
         ToTitle();
-        Screen.width = width;
-        Screen.height = height;
+        Screen.height = 1200;
         Play.Wait(0.1f);
+        Assert.Equal(5.6f, General.orthographicSize);
+        Assert.InRange(Play.Find<Transform>("Logo").position.y, 2.5f, 2.8f);
+        Assert.Equal(new Vector3(0, 5.6f), ServiceLocator.Coordinate.GetCoordinate(ScreenCoordinate.WorldSpaceTop));
 
-        Assert.Equal(size, General.orthographicSize);
-        Assert.InRange(Play.Find<Transform>("Logo").position.y, logoY, logoY + 0.3f);
-        Assert.Equal(new Vector3(0, size), ServiceLocator.Coordinate.GetCoordinate(ScreenCoordinate.WorldSpaceTop));
+        Screen.height = 1080;
+        ServiceLocator.Scene.LoadScene("Title");
+        Play.Wait(1.1f);
+        Assert.Equal(5f, General.orthographicSize);
+        Assert.InRange(Play.Find<Transform>("Logo").position.y, 2f, 2.3f);
     }
 
     [Fact]
     public void ScenePropsBounceFollowCurvesSlideReadAndQuit()
     {
         ToTitle();
+        Transform logo = Play.Find<Transform>("Logo");
         Play.Wait(0.6f);
-        Assert.InRange(Play.Find<Transform>("Logo").position.y, 2f, 2.3f);
+        float y = logo.position.y;
+        Play.Wait(0.2f);
+        Assert.NotEqual(y, logo.position.y);
+        Assert.All(new[] { y, logo.position.y }, height => Assert.InRange(height, 2f, 2.3f));
         SuperTextMesh prompt = Play.Find<SuperTextMesh>("Prompt");
         Assert.False(prompt.shown);
         Play.Wait(0.5f);

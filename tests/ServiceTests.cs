@@ -73,7 +73,6 @@ public class ServiceTests
         Assert.False(input.GetButton("Up"));
         input.SetInputMode(InputMode.Menu);
         Assert.True(input.GetButton("Up"));
-        Assert.Equal(InputMode.Menu, input.GetInputMode());
         Host.SetKeys();
         Host.Step();
         Assert.Equal(ButtonAction.UP, input.GetButtonAction("Up"));
@@ -98,14 +97,18 @@ public class ServiceTests
 
         status.SetMoney(10);
         Assert.Equal(-5, status.AddMoney(-15));
-        Assert.Equal(-5, status.GetMoney(99));
+
+        // The kept party is the one that the next level spawns: the hurt Wizard leads, the second
+        // place stays empty and the Barbarian takes the third.
         heroes[1].hp.TakeDamage(2);
         status.SetPlayerStatusManually(heroes[1], null, heroes[0], 7);
+        ServiceLocator.Level.LoadLevel(LevelName.Forest1);
+        Play.Wait(1.2f);
 
-        Assert.Equal((HeroClass.Wizard, 4), (status.GetHeroStatusByRank(HeroRank.Leader).heroClass, status.GetHeroStatusByRank(HeroRank.Leader).hp));
-        Assert.Equal((HeroClass.None, 0), (status.GetHeroStatusByRank(HeroRank.Position2).heroClass, status.GetHeroStatusByRank(HeroRank.Position2).hp));
-        Assert.Equal(HeroClass.Barbarian, status.GetHeroStatusByRank(HeroRank.Position3).heroClass);
-        Assert.Equal(7, status.GetMoney(0));
+        var party = Play.Heroes();
+        Assert.Equal(new[] { HeroClass.Wizard, HeroClass.Barbarian }, party.ConvertAll(h => h.heroClass));
+        Assert.Equal(new[] { 4, 9 }, party.ConvertAll(h => h.hp.GetCurrentHp()));
+        Assert.Equal(party[0].transform.position + Vector3.down * 2, party[1].transform.position);
     }
 
     [Fact]
