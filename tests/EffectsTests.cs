@@ -16,6 +16,18 @@ public class EffectsTests
 
     private static Camera General => ServiceLocator.Camera.GetCameraByType(CameraType.General);
 
+    /// <summary>Over ten frames, the offset from home goes both ways on each axis.</summary>
+    private static void AssertShakesBothWays(System.Func<Vector3> offset)
+    {
+        var offsets = new List<Vector3>();
+        for (int i = 0; i < 10; i++)
+        {
+            Host.Step();
+            offsets.Add(offset());
+        }
+        Assert.True(offsets.Exists(o => o.x < 0) && offsets.Exists(o => o.x > 0) && offsets.Exists(o => o.y < 0) && offsets.Exists(o => o.y > 0));
+    }
+
     [Fact]
     public void AniKickerBlanksItsSpriteThenPlaysALoopAfterItsDelay()
     {
@@ -85,14 +97,7 @@ public class EffectsTests
 
         Vector3 home = child.localPosition;
         sprite.PlayShake(5f, 0.2f);
-        var offsets = new List<Vector3>();
-        for (int i = 0; i < 10; i++)
-        {
-            Host.Step();
-            offsets.Add(child.localPosition - home);
-        }
-        // The shake goes both ways on each axis around its home.
-        Assert.True(offsets.Exists(o => o.x < 0) && offsets.Exists(o => o.x > 0) && offsets.Exists(o => o.y < 0) && offsets.Exists(o => o.y > 0));
+        AssertShakesBothWays(() => child.localPosition - home);
         Play.Wait(0.2f);
         Assert.Equal(home, child.localPosition);
 
@@ -169,13 +174,7 @@ public class EffectsTests
 
         // A shake goes both ways on each axis around home, and ends there.
         cameras.ShakeAllCamerasForTimeWithPower(2f, 0.3f);
-        var offsets = new List<Vector3>();
-        for (int i = 0; i < 10; i++)
-        {
-            Host.Step();
-            offsets.Add(General.transform.position - home);
-        }
-        Assert.True(offsets.Exists(o => o.x < 0) && offsets.Exists(o => o.x > 0) && offsets.Exists(o => o.y < 0) && offsets.Exists(o => o.y > 0));
+        AssertShakesBothWays(() => General.transform.position - home);
         // An overriding shake of the UI camera alone sends the general camera home at once.
         cameras.ShakeCamerasForTimeWithPower(new List<CameraType> { CameraType.UI }, 2f, 0.3f, true);
         Host.Step();
