@@ -48,6 +48,7 @@ public class BattlerAiMoveAlongCurve : MonoBehaviour, IBattlerAi
     private void PlayAnimation()
     {
         state = State.Active;
+        curveIndex = 0;
         // Starts exactly on the first segment's start point; later segments begin wherever the
         // previous one ended.
         owner.movement.WarpToPosition(curves[0].start.position);
@@ -65,6 +66,7 @@ public class BattlerAiMoveAlongCurve : MonoBehaviour, IBattlerAi
     public void Sleep()
     {
         state = State.Idle;
+        CancelInvoke("StartNextCurve");
     }
 
     private void UpdateMove()
@@ -78,7 +80,7 @@ public class BattlerAiMoveAlongCurve : MonoBehaviour, IBattlerAi
         {
             owner.movement.WarpToPosition(curves[curveIndex].end.position);
             // After the last segment the battler goes Idle and stays where it is; WakeUp then
-            // restarts from curves[0] but curveIndex is not reset.
+            // restarts from curves[0].
             if (curveIndex + 1 < curves.Length)
             {
                 if (curves[curveIndex + 1].startDelay > 0)

@@ -89,8 +89,8 @@ public class BattlerAiMoveBetweenPoints : MonoBehaviour, IBattlerAi
 
     private Vector3 GetRandomFinalPosition()
     {
-        // Retries until a target is more than 1 unit away; if every target is within 1 unit, this
-        // recurses without end.
+        // Retries until a target is more than 1 unit away; if every target is within 1 unit, the
+        // drawn one is kept.
         finalPos = moveTargets[Random.Range(0, moveTargets.Count)].position;
         if (Vector3.Distance(finalPos, transform.position) > 1.0f)
         {
@@ -98,7 +98,14 @@ public class BattlerAiMoveBetweenPoints : MonoBehaviour, IBattlerAi
         }
         else
         {
-            return GetRandomFinalPosition();
+            foreach (Transform t in moveTargets)
+            {
+                if (Vector3.Distance(t.position, transform.position) > 1.0f)
+                {
+                    return GetRandomFinalPosition();
+                }
+            }
+            return finalPos;
         }
 
     }

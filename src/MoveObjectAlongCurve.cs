@@ -99,6 +99,8 @@ public class MoveObjectAlongCurve : MonoBehaviour
     private void PlayAnimation()
     {
         state = AnimationState.Active;
+        curveIndex = 0;
+        timer = 0;
         moveObject.transform.position = curves[0].start.position;
     }
 

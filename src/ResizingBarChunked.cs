@@ -98,14 +98,14 @@ public class ResizingBarChunked : MonoBehaviour, IResizingBar
             // Keeps one edge fixed. At 50 percent of height 2, the offset is 0.5, which shifts the
             // centre down by a quarter of the full height.
             float offset = (localFullSize.y - localFullSize.y * (curr / 100)) * 0.5f;
-            sprite.transform.localPosition = new Vector3(localFullPosition.x, localFullPosition.y - offset, sprite.transform.position.z);
+            sprite.transform.localPosition = new Vector3(localFullPosition.x, localFullPosition.y - offset, localFullPosition.z);
         }
         else
         {
             sprite.transform.localScale = new Vector3(localFullSize.x * (curr / 100), localFullSize.y, localFullSize.z);
             // This is the same edge fix horizontally, so the bar shrinks toward its left edge.
             float offset = (localFullSize.x - localFullSize.x * (curr / 100)) * 0.5f;
-            sprite.transform.localPosition = new Vector3(localFullPosition.x - offset, localFullPosition.y, sprite.transform.position.z);
+            sprite.transform.localPosition = new Vector3(localFullPosition.x - offset, localFullPosition.y, localFullPosition.z);
         }
         return curr;
     }
@@ -116,13 +116,13 @@ public class ResizingBarChunked : MonoBehaviour, IResizingBar
         {
             sprite.transform.localScale = new Vector3(localFullSize.x, localFullSize.y * (target / 100), localFullSize.z);
             float offset = (localFullSize.y - localFullSize.y * (target / 100)) * 0.5f;
-            sprite.transform.localPosition = new Vector3(localFullPosition.x, localFullPosition.y - offset, sprite.transform.position.z);
+            sprite.transform.localPosition = new Vector3(localFullPosition.x, localFullPosition.y - offset, localFullPosition.z);
         }
         else
         {
             sprite.transform.localScale = new Vector3(localFullSize.x * (target / 100), localFullSize.y, localFullSize.z);
             float offset = (localFullSize.x - localFullSize.x * (target / 100)) * 0.5f;
-            sprite.transform.localPosition = new Vector3(localFullPosition.x - offset, localFullPosition.y, sprite.transform.position.z);
+            sprite.transform.localPosition = new Vector3(localFullPosition.x - offset, localFullPosition.y, localFullPosition.z);
         }
         return target;
     }

@@ -45,7 +45,7 @@ public class ResizingBarSimple : MonoBehaviour, IResizingBar
         {
             if (animateInstantly)
             {
-                currentPercent = SetSizeToPercent(currentPercent, targetPercent, 9999);
+                currentPercent = SetSizeToPercent(targetPercent, targetPercent, 9999);
             }
             else
             {
@@ -95,7 +95,7 @@ public class ResizingBarSimple : MonoBehaviour, IResizingBar
         if (instant)
         {
             targetPercent = newPercent;
-            currentPercent = SetSizeToPercent(currentPercent, targetPercent, 9999);
+            currentPercent = SetSizeToPercent(targetPercent, targetPercent, 9999);
         }
         else
         {

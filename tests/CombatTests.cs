@@ -61,6 +61,9 @@ public class CombatTests
         Battler barbarian = heroes[0];
         ParticleSystem mercy = barbarian.GetComponent<BattlerHpHero>().mercyPFX;
         Transform frontBar = Play.Find<Transform>("Front");
+        // A chunked bar whose parent sits off z 0 keeps its sprites' own depth as they resize.
+        Transform chunkedBar = Play.Find<Transform>("HpBarChunked");
+        chunkedBar.position = new Vector3(chunkedBar.position.x, chunkedBar.position.y, -1);
 
         Assert.True(barbarian.hp.TakeDamage(3));
         Assert.True(mercy.isPlaying);
@@ -69,6 +72,7 @@ public class CombatTests
         Assert.Equal(3f * 6 / 16, frontBar.localScale.x, 3);
         Play.Wait(1.1f);
         Assert.False(mercy.isPlaying);
+        Assert.Equal(0f, Play.Find<Transform>("Back").localPosition.z);
         Assert.True(barbarian.hp.TakeDamage(1));
         Assert.True(barbarian.hp.HealDamage(20));
         Assert.Equal(16, barbarian.hp.GetCurrentHp());

@@ -252,6 +252,10 @@ public class EffectsTests
         Assert.InRange(bird.position.y, 2.99f, 3.01f);
         Play.Wait(5f);
         Assert.Equal(new Vector3(14, 5), bird.position);
+        // Played again, it starts over from the first curve.
+        bird.GetComponent<MoveObjectAlongCurve>().Play();
+        Play.Wait(1.5f);
+        Assert.InRange(bird.position.x, 5.9f, 6.1f);
         Play.Wait(20f);
         Assert.Equal(new Vector3(-10, -4.5f), Play.Find<Transform>("Ground").position);
     }

@@ -17,6 +17,8 @@ public class EnemyTests
         var firstMove = new Dictionary<string, float>();
         var seen = new HashSet<string>();
         SpriteRenderer zone = Play.Enemy("DangerZone").sprite.GetSpriteRenderer();
+        // The Walker keeps one point, which it reaches and then stays at.
+        Play.Enemy("Walker").GetComponent<BattlerAiMoveBetweenPoints>().moveTargets.RemoveRange(1, 2);
 
         for (int frame = 0; frame < 25 * 60; frame++)
         {
@@ -39,6 +41,7 @@ public class EnemyTests
         Assert.Contains("ArtilleryShell(Clone)", seen);
         Assert.Contains("Active_0", seen);
         Assert.Null(Play.Enemy("Bomber"));
+        Assert.Equal(new Vector3(25, 2.5f), Play.Enemy("Walker").transform.position);
     }
 
     private static void StepUntil(System.Func<bool> condition, float seconds)

@@ -137,6 +137,8 @@ namespace UnityEngine
         internal bool started;
 
         public void Invoke(string methodName, float time) => World.AddInvoke(this, methodName, time);
+
+        public void CancelInvoke(string methodName) => World.RemoveInvokes(this, methodName);
     }
 
     public class Transform : Component

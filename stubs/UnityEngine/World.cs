@@ -309,6 +309,11 @@ namespace UnityEngine
             invokes.Add((target, method, Time.time + delay));
         }
 
+        internal static void RemoveInvokes(MonoBehaviour target, string method)
+        {
+            invokes.RemoveAll(i => i.target == target && i.method == method);
+        }
+
         internal static void Send(Component target, string message)
         {
             Type type = target.GetType();
@@ -361,8 +366,7 @@ namespace UnityEngine
             }
             foreach (var call in invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToList())
             {
-                invokes.Remove(call);
-                if (!call.target.IsDestroyed)
+                if (invokes.Remove(call) && !call.target.IsDestroyed)
                 {
                     Send(call.target, call.method);
                 }
