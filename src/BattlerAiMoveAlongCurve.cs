@@ -10,7 +10,7 @@ public class BattlerAiMoveAlongCurve : MonoBehaviour, IBattlerAi
     public string moveAnim;
     public float activeLifetime;
     public float speed;
-    public BattlerAiMoveAlongCurve.BezierCurve[] curves;
+    public BezierCurve[] curves;
 
     private float curveTimer;
     private float curveDuration;

@@ -7,7 +7,7 @@ using UnityEngine;
 public class BattlerAiMoveBetweenPoints : MonoBehaviour, IBattlerAi
 {
     public float moveSpeed;
-    public System.Collections.Generic.List<Transform> moveTargets;
+    public List<Transform> moveTargets;
     public float walkBaseDuration;
 
     public float walkExtraDuration;

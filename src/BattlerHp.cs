@@ -42,7 +42,7 @@ public class BattlerHp : MonoBehaviour, IBattlerHp
     public float GetHpPercent()
     {
         // Returns 0 to 100, e.g. 3 of 4 hp gives 75; maxHp of 0 divides by zero.
-        return (((float)hp / (float)maxHp) * 100f);
+        return (((float)hp / maxHp) * 100f);
     }
 
     public bool TakeDamage(int damage)

@@ -91,7 +91,7 @@ public class BattlerHpHero : MonoBehaviour, IBattlerHp
 
     public float GetHpPercent()
     {
-        return (((float)hp / (float)maxHp) * 100f);
+        return (((float)hp / maxHp) * 100f);
     }
 
     public bool TakeDamage(int damage)

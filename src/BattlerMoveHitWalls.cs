@@ -91,7 +91,7 @@ public class BattlerMoveHitWalls : MonoBehaviour, IBattlerMovement
     {
         // Zero angle keeps the box axis-aligned; the -100 to 100 depth range takes in colliders at
         // any z in that band.
-        return Physics2D.BoxCast(current, boxSize, 0, target - current, Vector2.Distance(target, current), (int)collidesWith, -100f, 100f);
+        return Physics2D.BoxCast(current, boxSize, 0, target - current, Vector2.Distance(target, current), collidesWith, -100f, 100f);
     }    
 
     public void HandleCollision(RaycastHit2D hit, Vector2 newPosition)

@@ -22,7 +22,7 @@ public class ObjectBounce : MonoBehaviour
     void Update()
     {
         // PingPong over a length of 1 gives a full one-way trip in 1/speed seconds.
-        float bounceValue = Mathf.PingPong(Time.time * speed * 1f, 1f);
+        float bounceValue = Mathf.PingPong(Time.time * speed, 1f);
         transform.position = Vector3.Lerp(startPos, endPos, bounceValue);
     }
 
