@@ -75,7 +75,6 @@ public class CameraShake : MonoBehaviour
 
 	void Active()
     {
-		Vector3 pos = Random.insideUnitCircle;
 		foreach(var cam in activeCams)
         {
 			// The offset is rebuilt from the home position each frame, so it never builds up.

@@ -36,7 +36,6 @@ public class ResizingBarChunked : MonoBehaviour, IResizingBar
             localFullSize = frontBarSprite.transform.localScale;
         }
         frontBarSprite.transform.localScale = localFullSize;
-        frontBarSprite.transform.localScale = localFullSize;
         // The full size and position are taken while the bar is full, because every resize offsets
         // from them.
         worldFullSize = frontBarSprite.transform.lossyScale;

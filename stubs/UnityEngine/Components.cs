@@ -147,11 +147,3 @@ namespace UnityEngine
         public Vector2 size = Vector2.one;
     }
 }
-
-namespace UnityEngine.Audio
-{
-    /// <summary>Only here so that the scripts' `using UnityEngine.Audio` resolves; nothing uses it.</summary>
-    public class AudioMixer : Object
-    {
-    }
-}
